@@ -222,9 +222,8 @@ namespace Belnedex.Dsp.CustomInstaller
         /// <returns>引数にて指定したレジストリ値。</returns>
         private static T GetRegValue<T>(RegistryKey parentKey, string regKeyPath, string valueName, T defaultValue)
         {
-            // If the key cannot be opened, default(T) is returned, not defaultValue. For string,
-            // that is null. defaultValue applies only when the key exists but the value does not.
-            var retValue = default(T);
+            // If the key cannot be opened or the value does not exist, defaultValue is returned.
+            var retValue = defaultValue;
             RegistryKey regKey = null;
 
             try
@@ -234,7 +233,7 @@ namespace Belnedex.Dsp.CustomInstaller
                 if (regKey != null)
                 {
                     // If the stored value is not of type T, the cast throws. The exception is
-                    // swallowed and default(T) is returned.
+                    // swallowed and defaultValue is returned.
                     retValue = (T)regKey.GetValue(valueName, defaultValue);
                 }
             }
