@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
-using Utilitys;
+using Utilities;
 
 /// <summary>
 /// 設定ファイルロードクラス

@@ -1,6 +1,6 @@
 using System;
 using Microsoft.Win32;
-using Utilitys;
+using Utilities;
 
 public class ProductInfo
 {

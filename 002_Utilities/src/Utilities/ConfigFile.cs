@@ -185,7 +185,7 @@ namespace Utilities
         /// </summary>
         public bool ContainAttr(string keyName, string valueName, string attrName)
         {
-            return XmlTools.ContainValue(_xmlRoot, keyName, valueName, attrName);
+            return XmlTools.ContainAttr(_xmlRoot, keyName, valueName, attrName);
         }
 
         #endregion
