@@ -36,8 +36,8 @@ public class UtilitiesTests : IDisposable
 			Assert.Equal( "none", config.GetAttr( "Product2", "AppInfo", "LabelName", "none" ) );
 			Assert.Equal( 12, config.GetValue( "Product1", "Count", 0 ) );
 			Assert.Equal( "default", config.GetValue( "Product1", "Missing", "default" ) );
-			// 読めない文字は既定値ではなく 0
-			Assert.Equal( 0, config.GetAttr( "Product1", "AppInfo", "LabelName", 5 ) );
+			// 読めない文字は既定値
+			Assert.Equal( 5, config.GetAttr( "Product1", "AppInfo", "LabelName", 5 ) );
 		}
 	}
 
@@ -112,6 +112,17 @@ public class UtilitiesTests : IDisposable
 	}
 
 	[ Fact ]
+	public void ConvertValue_ToHSLPacksLightnessSaturationAndHue()
+	{
+		// 明度 125・彩度 153（0.6）・色相 220 度（256 段階で 156）
+		Assert.Equal( 125 * 65536 + 153 * 256 + 156, ConvertValue.ToHSL( Color.FromArgb( 50, 100, 200 ) ) );
+		Assert.Equal( 125 * 65536 + 153 * 256 + 156, Utilitys.ConvertValue.ToHSL( Color.FromArgb( 50, 100, 200 ) ) );
+		// 最大と最小の和が 2 の色
+		Assert.Equal( 1 * 65536 + 255 * 256 + 0, ConvertValue.ToHSL( Color.FromArgb( 2, 0, 0 ) ) );
+		Assert.Equal( 1 * 65536 + 255 * 256 + 0, Utilitys.ConvertValue.ToHSL( Color.FromArgb( 2, 0, 0 ) ) );
+	}
+
+	[ Fact ]
 	public void XmlTools_AppendedElementsAndAttributesReadBack()
 	{
 		XmlElement root = XmlTools.CreateXmlDocument().CreateElement( "root" );
@@ -145,6 +156,8 @@ public class UtilitiesTests : IDisposable
 		Assert.Null( XmlTools.AppendElement( root, "Number", 0 ) );
 		Assert.Null( XmlTools.AppendAttribute( root, "Text", "" ) );
 		Assert.NotNull( XmlTools.AppendElement( root, "Zero", 0, true ) );
+		Assert.Equal( "", XmlTools.AppendElement( root, "Picture", (Image)null, true ).InnerText );
+		Assert.Equal( "", Utilitys.XmlTools.AppendElement( root, "Picture", (Image)null, true ).InnerText );
 
 		Assert.Equal( 5, XmlTools.GetElementValue( root, "Number", 5 ) );
 		Assert.Equal( "none", XmlTools.GetAttributeValue( root, "Text", "none" ) );

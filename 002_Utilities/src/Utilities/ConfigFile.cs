@@ -224,9 +224,8 @@ namespace Utilities
         {
             int value = defaultValue;
             // The default is passed as text so that a missing entry parses back to it. If the
-            // stored text does not parse, TryParse writes 0 into value, so for stored "abc" the
-            // result is 0, not defaultValue.
-            int.TryParse(GetValue(keyName, valueName, defaultValue.ToString()), out value);
+            // stored text does not parse, as for stored "abc", the result is defaultValue.
+            if (!int.TryParse(GetValue(keyName, valueName, defaultValue.ToString()), out value)) value = defaultValue;
             return value;
         }
 
@@ -234,8 +233,8 @@ namespace Utilities
         {
             bool value = defaultValue;
             // bool.ToString gives "True" or "False", which TryParse reads back without regard to
-            // case. Unparsable text yields false whatever the default was.
-            bool.TryParse(GetValue(keyName, valueName, defaultValue.ToString()), out value);
+            // case. Unparsable text yields defaultValue.
+            if (!bool.TryParse(GetValue(keyName, valueName, defaultValue.ToString()), out value)) value = defaultValue;
             return value;
         }
 
@@ -250,17 +249,17 @@ namespace Utilities
         public int GetAttr(string keyName, string valueName, string attrName, int defaultAttr)
         {
             int attr = defaultAttr;
-            // As with the int GetValue, a missing attribute parses from defaultAttr's text, while
-            // unparsable text gives 0.
-            int.TryParse(GetAttr(keyName, valueName, attrName, defaultAttr.ToString()), out attr);
+            // As with the int GetValue, a missing attribute parses from defaultAttr's text, and
+            // unparsable text gives defaultAttr too.
+            if (!int.TryParse(GetAttr(keyName, valueName, attrName, defaultAttr.ToString()), out attr)) attr = defaultAttr;
             return attr;
         }
 
         public bool GetAttr(string keyName, string valueName, string attrName, bool defaultAttr)
         {
             bool attr = defaultAttr;
-            // Unparsable attribute text gives false, not defaultAttr.
-            bool.TryParse(GetAttr(keyName, valueName, attrName, defaultAttr.ToString()), out attr);
+            // Unparsable attribute text gives defaultAttr.
+            if (!bool.TryParse(GetAttr(keyName, valueName, attrName, defaultAttr.ToString()), out attr)) attr = defaultAttr;
             return attr;
         }
 

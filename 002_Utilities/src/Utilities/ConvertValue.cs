@@ -342,38 +342,37 @@ namespace Utilities
 			int h = 0;
 			if (delta != 0)
 			{
-				if (maxValue + minValue <= 1)
+				if (maxValue + minValue <= 255)
 				{
-					s = delta / (maxValue + minValue);
+					s = delta * 255 / (maxValue + minValue);
 				}
 				else
 				{
-					s = delta / (2 - (maxValue + minValue));
+					s = delta * 255 / (510 - (maxValue + minValue));
 				}
 				if (r == maxValue)
 				{
-					h = (g - b) / delta;
+					h = 60 * (g - b) / delta;
 				}
 				else
 				{
 					if (g == maxValue)
 					{
-						h = 2 + (b - r) / delta;
+						h = 120 + 60 * (b - r) / delta;
 					}
 					else
 					{
 						if (b == maxValue)
 						{
-							h = 4 + (r - g) / delta;
+							h = 240 + 60 * (r - g) / delta;
 						}
 					}
 				}
-				h *= 60;
 				if (h < 0)
 				{
 					h += 360;
 				}
-				h = h * 360 / 256;
+				h = h * 256 / 360;
 			}
 			h &= 255;
 			s &= 255;

@@ -22,7 +22,7 @@ public static class XmlTools
 			bool result = true;
 			try
 			{
-				FileStream fileStream = File.OpenWrite(filePath);
+				FileStream fileStream = new FileStream(filePath, FileMode.Open, FileAccess.Write);
 				if (fileStream == null)
 				{
 					return result;
@@ -729,7 +729,7 @@ public static class XmlTools
 			if (value != null | alwaysAppend)
 			{
 				result = AppendElement(parent, name);
-				result.InnerText = ImageToXmlText(value);
+				result.InnerText = value == null ? "" : ImageToXmlText(value);
 			}
 			return result;
 		}

@@ -228,14 +228,14 @@ namespace Utilitys
 		public int GetValue( string keyName, string valueName, int defaultValue )
 		{
 			int val = defaultValue;
-			Int32.TryParse( this.GetValue( keyName, valueName, defaultValue.ToString() ), out val );
+			if ( !Int32.TryParse( this.GetValue( keyName, valueName, defaultValue.ToString() ), out val ) ) { val = defaultValue; }
 			return val;
 		}
 
 		public bool GetValue( string keyName, string valueName, bool defaultValue )
 		{
 			bool val = defaultValue;
-			Boolean.TryParse( this.GetValue( keyName, valueName, defaultValue.ToString() ), out val );
+			if ( !Boolean.TryParse( this.GetValue( keyName, valueName, defaultValue.ToString() ), out val ) ) { val = defaultValue; }
 			return val;
 		}
 
@@ -256,14 +256,14 @@ namespace Utilitys
 		public int GetAttr( string keyName, string valueName, string attrName, int defaultAttr )
 		{
 			int val = defaultAttr;
-			Int32.TryParse( this.GetAttr( keyName, valueName, attrName, defaultAttr.ToString() ), out val );
+			if ( !Int32.TryParse( this.GetAttr( keyName, valueName, attrName, defaultAttr.ToString() ), out val ) ) { val = defaultAttr; }
 			return val;
 		}
 
 		public bool GetAttr( string keyName, string valueName, string attrName, bool defaultAttr )
 		{
 			bool val = defaultAttr;
-			Boolean.TryParse( this.GetAttr( keyName, valueName, attrName, defaultAttr.ToString() ), out val );
+			if ( !Boolean.TryParse( this.GetAttr( keyName, valueName, attrName, defaultAttr.ToString() ), out val ) ) { val = defaultAttr; }
 			return val;
 		}
 

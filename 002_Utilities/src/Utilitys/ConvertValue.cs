@@ -293,32 +293,31 @@ namespace Utilitys
 			s = max - min;
 			if ( s != 0 )
 			{
-				if ( max + min <= 1 )
+				if ( max + min <= 255 )
 				{
-					h = s / (max + min);
+					s = (max - min) * 255 / (max + min);
 				}
 				else
 				{
-					h = s / (2 - (max + min));
+					s = (max - min) * 255 / (510 - (max + min));
 				}
 				if ( r == max )
 				{
-					h = (g - b) / s;
+					h = 60 * (g - b) / (max - min);
 				}
 				else if ( g == max )
 				{
-					h = 2 + (b - r) / s;
+					h = 120 + 60 * (b - r) / (max - min);
 				}
 				else if ( b == max )
 				{
-					h = 4 + (r - g) / s;
+					h = 240 + 60 * (r - g) / (max - min);
 				}
-				h *= 60;
 				if ( h < 0 )
 				{
 					h += 360;
 				}
-				h = (h * 360) / 256;
+				h = (h * 256) / 360;
 			}
 			h &= 0xFF;
 			s &= 0xFF;

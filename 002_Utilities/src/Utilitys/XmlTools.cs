@@ -36,7 +36,7 @@ namespace Utilitys
             bool result = true;
             try
             {
-                var stream = File.OpenWrite(filePath);
+                var stream = new FileStream(filePath, FileMode.Open, FileAccess.Write);
                 if (stream != null)
                 {
                     stream.Close();
@@ -700,7 +700,7 @@ namespace Utilitys
             if (value != null || alwaysAppend)
             {
                 element = AppendElement(parent, name);
-                element.InnerText = ImageToXmlText(value);
+                element.InnerText = value == null ? "" : ImageToXmlText(value);
             }
             return element;
         }
