@@ -1,10 +1,8 @@
 using System;
 using System.Drawing;
-using System.Drawing.Printing;
 using System.IO;
 using System.Windows.Forms;
 using System.Xml;
-using global::Utilities;
 
 namespace Utilities;
 
@@ -122,8 +120,8 @@ public static class XmlTools
 			{
 				return false;
 			}
-			XmlElement element2 = GetChildElement(element, keyName);
-			if (!ContainsChildElement(element2, valueName))
+			XmlElement keyElement = GetChildElement(element, keyName);
+			if (!ContainsChildElement(keyElement, valueName))
 			{
 				return false;
 			}
@@ -468,17 +466,17 @@ public static class XmlTools
 
 		public static Color GetAttributeValue(XmlElement element, string name, Color defaultValue)
 		{
-			XmlAttribute xmlAttribute = element.GetAttributeNode(name);
-			if (xmlAttribute == null)
+			XmlAttribute attributeNode = element.GetAttributeNode(name);
+			if (attributeNode == null)
 			{
 				return defaultValue;
 			}
-			int num = ConvertValue.ToInt(xmlAttribute.Value);
-			if (num == 0)
+			int argb = ConvertValue.ToInt(attributeNode.Value);
+			if (argb == 0)
 			{
 				return Color.Empty;
 			}
-			return Color.FromArgb(num);
+			return Color.FromArgb(argb);
 		}
 
 		public static string GetValue(XmlElement element, string keyName, string valueName, string defaultValue)
@@ -505,22 +503,22 @@ public static class XmlTools
 			{
 				return;
 			}
-			XmlElement xmlElement = GetChildElement(element, keyName);
-			if (xmlElement == null)
+			XmlElement keyElement = GetChildElement(element, keyName);
+			if (keyElement == null)
 			{
-				xmlElement = doc.CreateElement(keyName);
-				element.AppendChild(xmlElement);
+				keyElement = doc.CreateElement(keyName);
+				element.AppendChild(keyElement);
 			}
-			XmlElement childElement = GetChildElement(xmlElement, valueName);
-			if (childElement == null | add)
+			XmlElement valueElement = GetChildElement(keyElement, valueName);
+			if (valueElement == null | add)
 			{
-				childElement = doc.CreateElement(valueName);
-				childElement.InnerText = value;
-				xmlElement.AppendChild(childElement);
+				valueElement = doc.CreateElement(valueName);
+				valueElement.InnerText = value;
+				keyElement.AppendChild(valueElement);
 			}
 			else
 			{
-				childElement.InnerText = value;
+				valueElement.InnerText = value;
 			}
 		}
 
@@ -530,23 +528,23 @@ public static class XmlTools
 			{
 				return;
 			}
-			XmlElement xmlElement = GetChildElement(element, keyName);
-			if (xmlElement == null)
+			XmlElement keyElement = GetChildElement(element, keyName);
+			if (keyElement == null)
 			{
-				xmlElement = doc.CreateElement(keyName);
-				element.AppendChild(xmlElement);
+				keyElement = doc.CreateElement(keyName);
+				element.AppendChild(keyElement);
 			}
-			XmlElement xmlElement2 = GetChildElement(xmlElement, valueName);
-			if (xmlElement2 == null)
+			XmlElement valueElement = GetChildElement(keyElement, valueName);
+			if (valueElement == null)
 			{
-				xmlElement2 = doc.CreateElement(valueName);
-				xmlElement.AppendChild(xmlElement2);
+				valueElement = doc.CreateElement(valueName);
+				keyElement.AppendChild(valueElement);
 			}
-			XmlAttribute xmlAttribute = xmlElement2.GetAttributeNode(attrName);
+			XmlAttribute xmlAttribute = valueElement.GetAttributeNode(attrName);
 			if (xmlAttribute == null)
 			{
 				xmlAttribute = doc.CreateAttribute(attrName);
-				xmlElement2.Attributes.Append(xmlAttribute);
+				valueElement.Attributes.Append(xmlAttribute);
 			}
 			xmlAttribute.Value = attr;
 		}
@@ -566,7 +564,7 @@ public static class XmlTools
 		public static XmlElement AppendElement(XmlElement parent, string name, string value, bool alwaysAppend)
 		{
 			XmlElement result = null;
-			if ((!(value == null || value.Length <= 0)) | alwaysAppend)
+			if ((value != null && value.Length > 0) || alwaysAppend)
 			{
 				result = AppendElement(parent, name);
 				result.InnerText = value;
@@ -582,7 +580,7 @@ public static class XmlTools
 		public static XmlElement AppendElement(XmlElement parent, string name, byte value, bool alwaysAppend)
 		{
 			XmlElement result = null;
-			if (!(value == 0) | alwaysAppend)
+			if (value != 0 || alwaysAppend)
 			{
 				result = AppendElement(parent, name);
 				result.InnerText = value.ToString();
@@ -598,7 +596,7 @@ public static class XmlTools
 		public static XmlElement AppendElement(XmlElement parent, string name, short value, bool alwaysAppend)
 		{
 			XmlElement result = null;
-			if (!(value == 0) | alwaysAppend)
+			if (value != 0 || alwaysAppend)
 			{
 				result = AppendElement(parent, name);
 				result.InnerText = value.ToString();
@@ -614,7 +612,7 @@ public static class XmlTools
 		public static XmlElement AppendElement(XmlElement parent, string name, int value, bool alwaysAppend)
 		{
 			XmlElement result = null;
-			if (!(value == 0) | alwaysAppend)
+			if (value != 0 || alwaysAppend)
 			{
 				result = AppendElement(parent, name);
 				result.InnerText = value.ToString();
@@ -630,7 +628,7 @@ public static class XmlTools
 		public static XmlElement AppendElement(XmlElement parent, string name, float value, bool alwaysAppend)
 		{
 			XmlElement result = null;
-			if (!(value == 0f) | alwaysAppend)
+			if (value != 0f || alwaysAppend)
 			{
 				result = AppendElement(parent, name);
 				result.InnerText = value.ToString();
@@ -646,7 +644,7 @@ public static class XmlTools
 		public static XmlElement AppendElement(XmlElement parent, string name, double value, bool alwaysAppend)
 		{
 			XmlElement result = null;
-			if (!(value == 0.0) | alwaysAppend)
+			if (value != 0.0 || alwaysAppend)
 			{
 				result = AppendElement(parent, name);
 				result.InnerText = value.ToString();
@@ -662,7 +660,7 @@ public static class XmlTools
 		public static XmlElement AppendElement(XmlElement parent, string name, decimal value, bool alwaysAppend)
 		{
 			XmlElement result = null;
-			if (!(value == 0m) | alwaysAppend)
+			if (value != 0m || alwaysAppend)
 			{
 				result = AppendElement(parent, name);
 				result.InnerText = value.ToString();
@@ -694,7 +692,7 @@ public static class XmlTools
 		public static XmlElement AppendElement(XmlElement parent, string name, DateTime value, bool alwaysAppend)
 		{
 			XmlElement result = null;
-			if (!value.Equals(default(DateTime)) | alwaysAppend)
+			if (!value.Equals(default(DateTime)) || alwaysAppend)
 			{
 				result = AppendElement(parent, name);
 				result.InnerText = value.ToString("yyyy/MM/dd HH:mm:ss");
@@ -710,7 +708,7 @@ public static class XmlTools
 		public static XmlElement AppendElement(XmlElement parent, string name, Color value, bool alwaysAppend)
 		{
 			XmlElement result = null;
-			if (value.ToArgb() != 0 | alwaysAppend)
+			if (value.ToArgb() != 0 || alwaysAppend)
 			{
 				result = AppendElement(parent, name);
 				result.InnerText = value.ToArgb().ToString();
@@ -726,7 +724,7 @@ public static class XmlTools
 		public static XmlElement AppendElement(XmlElement parent, string name, Image value, bool alwaysAppend)
 		{
 			XmlElement result = null;
-			if (value != null | alwaysAppend)
+			if (value != null || alwaysAppend)
 			{
 				result = AppendElement(parent, name);
 				result.InnerText = value == null ? "" : ImageToXmlText(value);
@@ -777,7 +775,7 @@ public static class XmlTools
 		public static XmlAttribute AppendAttribute(XmlElement element, string name, string value, bool alwaysAppend)
 		{
 			XmlAttribute result = null;
-			if ((!(value == null || value.Length <= 0)) | alwaysAppend)
+			if ((value != null && value.Length > 0) || alwaysAppend)
 			{
 				result = AppendAttribute(element, name);
 				result.Value = value;
@@ -793,7 +791,7 @@ public static class XmlTools
 		public static XmlAttribute AppendAttribute(XmlElement element, string name, byte value, bool alwaysAppend)
 		{
 			XmlAttribute result = null;
-			if (!(value == 0) | alwaysAppend)
+			if (value != 0 || alwaysAppend)
 			{
 				result = AppendAttribute(element, name);
 				result.Value = value.ToString();
@@ -809,7 +807,7 @@ public static class XmlTools
 		public static XmlAttribute AppendAttribute(XmlElement element, string name, short value, bool alwaysAppend)
 		{
 			XmlAttribute result = null;
-			if (!(value == 0) | alwaysAppend)
+			if (value != 0 || alwaysAppend)
 			{
 				result = AppendAttribute(element, name);
 				result.Value = value.ToString();
@@ -825,7 +823,7 @@ public static class XmlTools
 		public static XmlAttribute AppendAttribute(XmlElement element, string name, int value, bool alwaysAppend)
 		{
 			XmlAttribute result = null;
-			if (!(value == 0) | alwaysAppend)
+			if (value != 0 || alwaysAppend)
 			{
 				result = AppendAttribute(element, name);
 				result.Value = value.ToString();
@@ -841,7 +839,7 @@ public static class XmlTools
 		public static XmlAttribute AppendAttribute(XmlElement element, string name, float value, bool alwaysAppend)
 		{
 			XmlAttribute result = null;
-			if (!(value == 0f) | alwaysAppend)
+			if (value != 0f || alwaysAppend)
 			{
 				result = AppendAttribute(element, name);
 				result.Value = value.ToString();
@@ -857,7 +855,7 @@ public static class XmlTools
 		public static XmlAttribute AppendAttribute(XmlElement element, string name, double value, bool alwaysAppend)
 		{
 			XmlAttribute result = null;
-			if (!(value == 0.0) | alwaysAppend)
+			if (value != 0.0 || alwaysAppend)
 			{
 				result = AppendAttribute(element, name);
 				result.Value = value.ToString();
@@ -873,7 +871,7 @@ public static class XmlTools
 		public static XmlAttribute AppendAttribute(XmlElement element, string name, decimal value, bool alwaysAppend)
 		{
 			XmlAttribute result = null;
-			if (!(value == 0m) | alwaysAppend)
+			if (value != 0m || alwaysAppend)
 			{
 				result = AppendAttribute(element, name);
 				result.Value = value.ToString();
@@ -905,7 +903,7 @@ public static class XmlTools
 		public static XmlAttribute AppendAttribute(XmlElement element, string name, DateTime value, bool alwaysAppend)
 		{
 			XmlAttribute result = null;
-			if (!value.Equals(default(DateTime)) | alwaysAppend)
+			if (!value.Equals(default(DateTime)) || alwaysAppend)
 			{
 				result = AppendAttribute(element, name);
 				result.Value = value.ToString("yyyy/MM/dd HH:mm:ss");
@@ -921,7 +919,7 @@ public static class XmlTools
 		public static XmlAttribute AppendAttribute(XmlElement element, string name, Color value, bool alwaysAppend)
 		{
 			XmlAttribute result = null;
-			if (value.ToArgb() != 0 | alwaysAppend)
+			if (value.ToArgb() != 0 || alwaysAppend)
 			{
 				result = AppendAttribute(element, name);
 				result.Value = value.ToArgb().ToString();
@@ -947,8 +945,8 @@ public static class XmlTools
 		{
 			if (ContainValueName(element, keyName, valueName))
 			{
-				XmlElement childElement = GetChildElement(element, keyName);
-				childElement.RemoveChild(childElement[valueName]);
+				XmlElement keyElement = GetChildElement(element, keyName);
+				keyElement.RemoveChild(keyElement[valueName]);
 			}
 		}
 	}
