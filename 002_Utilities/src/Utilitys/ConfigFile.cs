@@ -25,7 +25,7 @@ namespace Utilitys
 		/// <summary>フルパス</summary>
 		protected string _filePath = "";
 		/// <summary>保存済みかどうか</summary>
-		protected bool _seved = true;
+		protected bool _saved = true;
 
 
 		public ConfigFile( string filePath )
@@ -76,7 +76,7 @@ namespace Utilitys
 				{
 					this._xmlRoot = this._xmlDocument.DocumentElement;
 				}
-				this._seved = true;
+				this._saved = true;
 			}
 		}
 
@@ -85,11 +85,11 @@ namespace Utilitys
 		{
 			if ( this._filePath.Length != 0 )
 			{
-				if ( this._seved == false )
+				if ( this._saved == false )
 				{
 					if ( XmlTools.SaveXml( this._xmlDocument, this._filePath, true ) )
 					{
-						this._seved = true;
+						this._saved = true;
 					}
 				}
 			}
@@ -344,8 +344,8 @@ namespace Utilitys
 			this.SetAttr( keyName, valueName, attrName, attr.ToString() );
 		}
 
-		private void xmlDocument_NodeChanged( object sender, Xml.XmlNodeChangedEventArgs e ) { this._seved = false; }
-		private void xmlDocument_NodeInserted( object sender, Xml.XmlNodeChangedEventArgs e ) { this._seved = false; }
-		private void xmlDocument_NodeRemoved( object sender, Xml.XmlNodeChangedEventArgs e ) { this._seved = false; }
+		private void xmlDocument_NodeChanged( object sender, Xml.XmlNodeChangedEventArgs e ) { this._saved = false; }
+		private void xmlDocument_NodeInserted( object sender, Xml.XmlNodeChangedEventArgs e ) { this._saved = false; }
+		private void xmlDocument_NodeRemoved( object sender, Xml.XmlNodeChangedEventArgs e ) { this._saved = false; }
 	}
 }

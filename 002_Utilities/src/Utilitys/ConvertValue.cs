@@ -261,9 +261,9 @@ namespace Utilitys
 			{
 				retInts = new int[ texts.Length ];
 				int index = 0;
-				foreach ( string text1 in texts )
+				foreach ( string valueText in texts )
 				{
-					retInts[ index ] = ConvertValue.ToInt( text1 );
+					retInts[ index ] = ConvertValue.ToInt( valueText );
 					index++;
 				}
 			}

@@ -129,19 +129,19 @@ namespace Utilitys
         /// <returns>true : 存在する | false : 存在しない</returns>
         public static bool ContainsChildElement(XmlElement parent, string name)
         {
-            bool trouble = false;
+            bool exists = false;
 
             foreach (XmlNode childNode in parent.ChildNodes)
             {
                 var child = childNode as XmlElement;
                 if (child != null && child.Name == name)
                 {
-                    trouble = true;
+                    exists = true;
                     break;
                 }
             }
 
-            return trouble;
+            return exists;
         }
 
         /// <summary>
@@ -202,17 +202,17 @@ namespace Utilitys
 
         public static int GetElementValueInteger(XmlElement parent, string name)
         {
-            return GetElementValue(parent, name, (int)0);
+            return GetElementValue(parent, name, 0);
         }
 
         public static float GetElementValueSingle(XmlElement parent, string name)
         {
-            return GetElementValue(parent, name, (float)0);
+            return GetElementValue(parent, name, 0f);
         }
 
         public static double GetElementValueDouble(XmlElement parent, string name)
         {
-            return GetElementValue(parent, name, (double)0);
+            return GetElementValue(parent, name, 0d);
         }
 
         public static decimal GetElementValueDecimal(XmlElement parent, string name)
