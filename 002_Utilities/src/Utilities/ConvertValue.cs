@@ -230,19 +230,18 @@ namespace Utilities
 				return result;
 			}
 
-			// The value is read as three hex byte pairs, highest first. "255" gives "000000FF"
-			// trimmed by X06 to "0000FF", so r=0, g=0, b=0xFF, and FromArgb(b, g, r) yields pure
-			// red.
+			// The value is read as three hex byte pairs, blue first. "255" gives "0000FF", so
+			// b=0, g=0, r=0xFF, and FromArgb(r, g, b) yields pure red.
 			string hexText = intValue.ToString("X06");
 			// Exactly 0xFFFFFF is turned into black before it is split.
 			if (hexText == "FFFFFF")
 			{
 				hexText = "000000";
 			}
-			int r = Convert.ToInt32(hexText.Substring(0, 2), 16);
+			int b = Convert.ToInt32(hexText.Substring(0, 2), 16);
 			int g = Convert.ToInt32(hexText.Substring(2, 2), 16);
-			int b = Convert.ToInt32(hexText.Substring(4, 2), 16);
-			result = Color.FromArgb(b, g, r);
+			int r = Convert.ToInt32(hexText.Substring(4, 2), 16);
+			result = Color.FromArgb(r, g, b);
 			return result;
 		}
 
