@@ -63,7 +63,7 @@ namespace Belnedex.Dsp.CustomInstaller
         /// <summary>
         /// These codes are listed for reference. Only ExitCode_CancelUninstall is checked.
         /// </summary>
-        private const int ExitCode_NotDeleteLisence_Uninstall = 1;
+        private const int ExitCode_NotDeleteLicense_Uninstall = 1;
         private const int ExitCode_CancelUninstall = 2;
 
 
@@ -172,10 +172,9 @@ namespace Belnedex.Dsp.CustomInstaller
                 // LoadFrom locks the DLL file for the life of the installer process.
                 Assembly assembly = System.Reflection.Assembly.LoadFrom(assemblyPath);
                 RegistrationServices regService = new System.Runtime.InteropServices.RegistrationServices();
-                AssemblyRegistrationFlags flags = new AssemblyRegistrationFlags();
                 // None registers only the types, without code-base entries, so COM clients resolve
                 // the assembly by the usual loader rules.
-                flags = System.Runtime.InteropServices.AssemblyRegistrationFlags.None;
+                AssemblyRegistrationFlags flags = System.Runtime.InteropServices.AssemblyRegistrationFlags.None;
                 regService.RegisterAssembly(assembly, flags);
             }
             catch
