@@ -13,7 +13,7 @@ internal partial class MainForm : Form
 	/// <summary>アンインストールモードでの終了コード（ライセンス情報を削除した）</summary>
 	private const int ExitCode_Uninstall = 0;
 	/// <summary>アンインストールモードでの終了コード（ライセンス情報を削除せずにアンインストールを続ける）</summary>
-	private const int ExitCode_NotDeleteLisence_Uninstall = 1;
+	private const int ExitCode_NotDeleteLicense_Uninstall = 1;
 	/// <summary>アンインストールモードでの終了コード（アンインストールを中止する）</summary>
 	private const int ExitCode_CancelUninstall = 2;
 	/// <summary>ライセンスサーバーが解除を受け付けた時の応答</summary>
@@ -126,7 +126,7 @@ internal partial class MainForm : Form
 		}
 		if ( result == DialogResult.No )
 		{
-			this._returnExitCode = ExitCode_NotDeleteLisence_Uninstall;
+			this._returnExitCode = ExitCode_NotDeleteLicense_Uninstall;
 			return;
 		}
 
@@ -135,7 +135,7 @@ internal partial class MainForm : Form
 			if ( this._config.LicenseType == ConfigEntry.LicenseTypes.Online && !ServerUnregist( product ) )
 			{
 				MessageBox.Show( product.LabelName + " のライセンスをライセンスサーバーで解除できませんでした。", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error );
-				this._returnExitCode = ExitCode_NotDeleteLisence_Uninstall;
+				this._returnExitCode = ExitCode_NotDeleteLicense_Uninstall;
 				continue;
 			}
 			product.ClearValues();

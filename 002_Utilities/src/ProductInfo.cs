@@ -68,11 +68,9 @@ public class ProductInfo
 		// プロダクトネーム
 		this._labelName = configFile.GetAttr( configTagName, "AppInfo", "LabelName", "" );
 		// システムアプリケーション番号
-		string XmlValue = configFile.GetAttr( configTagName, "AppInfo", "AppNumber", "" );
-		this._appNumber = ConvertValue.ToInt( XmlValue );
+		this._appNumber = ConvertValue.ToInt( configFile.GetAttr( configTagName, "AppInfo", "AppNumber", "" ) );
 		// システムアプリケーションバージョン
-		string val = configFile.GetAttr( configTagName, "AppInfo", "AppVersion", "0.0" );
-		this._appVersion = new Version( val );
+		this._appVersion = new Version( configFile.GetAttr( configTagName, "AppInfo", "AppVersion", "0.0" ) );
 		// 製品コード先行 5 or 4文字
 		this._productKeyFirstComp = configFile.GetAttr( configTagName, "AppInfo", "ProductKeyFirstComp", "" );
 		// シリアル番号先行部

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 internal static class Program
 {
 	public enum ModeTypes { None, Regist, Unregist };
-	private const string RegistModeCommmand = "/r";
+	private const string RegistModeCommand = "/r";
 	private const string UnregistModeCommand = "/u";
 
 	[ STAThread ]
@@ -25,7 +25,7 @@ internal static class Program
 			}
 			else if ( args.Length > 1 )
 			{
-				if ( args[ 1 ] == RegistModeCommmand )
+				if ( args[ 1 ] == RegistModeCommand )
 				{
 					modeType = ModeTypes.Regist;
 				}
